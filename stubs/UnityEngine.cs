@@ -161,11 +161,7 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 position
-        {
-            get { return parent == null ? localPosition : parent.position + localPosition; }
-            set { localPosition = parent == null ? value : value - parent.position; }
-        }
+        public Vector3 position { get { return parent == null ? localPosition : parent.position + localPosition; } }
 
         public void Rotate(Vector3 axis, float angle, Space relativeTo)
         {
@@ -228,7 +224,6 @@ namespace UnityEngine
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public static Vector2 operator *(Vector2 v, float f) { return new Vector2(v.x * f, v.y * f); }
         public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t); }
-        public override string ToString() { return $"({x:0.##}, {y:0.##})"; }
     }
 
     public struct Vector3
