@@ -1,7 +1,6 @@
 // Stand-in for the maker's HeroCraftSDK (core, billing, analytics, games service): not the real
 // SDK; it prints what it is asked and keeps what it is sent. Sign-in answers on the next frame, as a service would.
 using System.Collections.Generic;
-using System.Linq;
 using HeroCraftSDK.Extern.DataTypes;
 using C = System.Console;
 
@@ -69,7 +68,6 @@ namespace HeroCraftSDK.API
         static System.Action<ErrorCodes, Dictionary<int, int>, byte[]> syncCb;
         static System.Action<ErrorCodes, Score[], byte[]> scoresCb;
         static Dictionary<int, int> held = new Dictionary<int, int>();
-        static List<Score> scores = new List<Score>();
         public static bool NetworkSupported(SocialNetworks n) => true;
         public static bool Logined(SocialNetworks n) => logined;
         public static void SetLoginCB(TagCB cb) => loginCb = cb;
@@ -103,7 +101,7 @@ namespace HeroCraftSDK.API
 
         public static void GetScores(int a, SocialNetworks n, int b, int count, int c, int d, byte[] tag)
         {
-            Score[] got = scores.Take(count).ToArray();
+            Score[] got = new Score[0]; // nothing here submits a score, so the service holds none
             C.WriteLine("SocialNetwork.GetScores: " + got.Length + " of " + count);
             scoresCb?.Invoke(ErrorCodes.NONE, got, tag);
         }
