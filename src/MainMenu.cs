@@ -274,13 +274,13 @@ public class MainMenu : MonoBehaviour
         {
             DevConsole.ConsoleLine += System.Environment.NewLine + "Core initialized!";
             Profile profile = Profile.LoadProfile();
-            // If not logged in, the request is remembered in showAchievements and carried out from
-            // LoginCB once login succeeds.
+            // If not logged in, or noGpgs is set, the request is remembered in showAchievements and
+            // carried out from LoginCB once login succeeds; a logged-in player signs in again for it.
             if ((profile.noGpgs) || !SocialNetwork.Logined(HeroCraftSDK.Extern.DataTypes.SocialNetworks.GPGS))
             {
                 DevConsole.ConsoleLine += System.Environment.NewLine + "В профиле нету GPGS или не может приконектится к гуглу";
                 Debug.Log("-1-В профиле нету GPGS или не может приконектится к гуглу");
-                InitGpgs();
+                if (SocialNetwork.Logined(HeroCraftSDK.Extern.DataTypes.SocialNetworks.GPGS)) Login(); else InitGpgs();
                 showAchievements = true;
                 return;
             }
@@ -331,7 +331,7 @@ public class MainMenu : MonoBehaviour
             // Same deferral as achievements: getScores makes LoginCB fetch the scores after login.
             if ((profile.noGpgs) || !SocialNetwork.Logined(HeroCraftSDK.Extern.DataTypes.SocialNetworks.GPGS))
             {
-                InitGpgs();
+                if (SocialNetwork.Logined(HeroCraftSDK.Extern.DataTypes.SocialNetworks.GPGS)) Login(); else InitGpgs();
                 getScores = true;
                 return;
             }
@@ -591,6 +591,7 @@ public class MainMenu : MonoBehaviour
             if (getScores)
             {
                 getScores = false;
+                SocialNetwork.SetGetScoresCB(this.GetScoresCB);
                 SocialNetwork.GetScores(0, HeroCraftSDK.Extern.DataTypes.SocialNetworks.GPGS,
                 0, 5, 0, 0, Convert.StringToByteArray("необязательный tag"));
                 DevConsole.ConsoleLine += System.Environment.NewLine + "Получил рекорды";

@@ -11,7 +11,7 @@ public class MonoSingleton<T> : MonoBehaviour
     {
         get
         {
-            // Once any instance is destroyed this stays null for good, so access during teardown
+            // Once the instance is destroyed this stays null for good, so access during teardown
             // never spawns a new object.
             if (s_IsDestroyed)
             {
@@ -41,6 +41,12 @@ public class MonoSingleton<T> : MonoBehaviour
 
     protected virtual void OnDestroy()
     {
+        // A duplicate leaves the registered instance alone.
+        if (s_Instance != null && s_Instance != this)
+        {
+            return;
+        }
+
         if (s_Instance)
         {
             Destroy(s_Instance);

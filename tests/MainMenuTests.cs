@@ -204,5 +204,8 @@ public class MainMenuTests
 
         MainMenu.AchCB(ErrorCodes.ERROR, null, null);
         Assert.True(Profile.LoadProfile().noGpgs);
+        Assert.Contains("ShowAchievements", Scene.Run("click achievesBtn", "wait 0.05"));
+        MainMenu.AchCB(ErrorCodes.ERROR, null, null);
+        Assert.Contains("GetScores", Scene.Run("click recordsBtn", "wait 0.05"));
     }
 }
