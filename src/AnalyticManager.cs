@@ -26,7 +26,7 @@ public class AnalyticManager
         {
             // Any failure here, including a price string that will not parse, is caught and no
             // event is sent.
-            double? revenue = (double?)double.Parse(MoneyForMat.GetValue(bugPrice));
+            double? revenue = double.Parse(MoneyForMat.GetValue(bugPrice));
             string currency = MoneyForMat.GetDescription();
             MATSDK.MATBinding.MeasureEvent(new MATSDK.MATEvent()
             {

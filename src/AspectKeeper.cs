@@ -23,11 +23,11 @@ public class AspectKeeper : MonoBehaviour
             width = Screen.height;
         }
         float ratio0 = height / width;
-        float hFchange = ratio0 - ((float)nativeHeight / (float)nativeWidth);
+        float hFchange = ratio0 - ((float)nativeHeight / nativeWidth);
         
         // At the native 4:3 ratio the size is 512; a 1080x1920 screen gives 512 + (int)(384 ×
         // 0.444) = 682.
         int basic = 512 + (int)(384f * hFchange);
-        Camera.main.orthographicSize = (float)basic;
+        Camera.main.orthographicSize = basic;
     }
 }
