@@ -22,12 +22,12 @@ public class AspectKeeper : MonoBehaviour
             height = Screen.width;
             width = Screen.height;
         }
-        float ratio0 = height / width;
-        float hFchange = ratio0 - ((float)nativeHeight / nativeWidth);
+        float ratio = height / width;
+        float ratioChange = ratio - ((float)nativeHeight / nativeWidth);
         
         // At the native 4:3 ratio the size is 512; a 1080x1920 screen gives 512 + (int)(384 ×
         // 0.444) = 682.
-        int basic = 512 + (int)(384f * hFchange);
-        Camera.main.orthographicSize = basic;
+        int size = 512 + (int)(384f * ratioChange);
+        Camera.main.orthographicSize = size;
     }
 }

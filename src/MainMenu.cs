@@ -621,11 +621,11 @@ public class MainMenu : MonoBehaviour
         {
             DevConsole.ConsoleLine += System.Environment.NewLine + "Пытается синхронизировать ачивки";
             Debug.Log("-17-Пытается синхронизировать ачивки");
-            bool flag = false;
+            bool anyObtained = false;
             foreach (System.Collections.Generic.KeyValuePair<int, int> kvp in achievements)
                 if (kvp.Value == 100)
                 {
-                    flag = true;
+                    anyObtained = true;
                     Achievement ach = AchievementManager.instance.GetAchievement(kvp.Key);
                     if (ach != null)
                     {
@@ -635,7 +635,7 @@ public class MainMenu : MonoBehaviour
                             state.obtained = true;
                     }
                 }
-            if (flag)
+            if (anyObtained)
             {
                 AchievementManager.instance.SaveToProfile();
             }

@@ -50,7 +50,7 @@ public class PookCounter : MonoBehaviour
 
         // Switching to infinity always counts as an increase. Example: 3 to 5 pops from 1.5x, 5 to
         // 3 from 0.5x, each easing back to the original scale.
-        bool incrase = (counter > oldCounter) || (counter == -1 && oldCounter != -1);
+        bool increase = (counter > oldCounter) || (counter == -1 && oldCounter != -1);
         oldCounter = counter;
 
 
@@ -63,7 +63,7 @@ public class PookCounter : MonoBehaviour
         HOTween.Kill(icon);
         HOTween.Kill(infinitySign);
 
-        float factor = (incrase) ? incraseScaleFactor : decraseScaleFactor;
+        float factor = (increase) ? incraseScaleFactor : decraseScaleFactor;
 
         number.scale = initScale * factor;
         icon.scale = initScaleSprite * factor;
