@@ -495,8 +495,6 @@ public class MainMenu : MonoBehaviour
 
             if (profile.superBugEnable)
                 Level.infPookIndex = -1;
-            if (profile.superBugEnable)
-                Level.infPookIndex = -1;
             superBugBtn.gameObject.SetActive(true);
             updateSuperBugBtn(profile.superBugEnable);
         }
